@@ -597,6 +597,7 @@ public class GameFlowManager : MonoBehaviour {
 	
 		//level fades in
 		yield return StartCoroutine(UIM.AnimGoOrComplCoroutine(true)); //level fades in
+		levelFullyLoaded = true;
 	}
 
 	public IEnumerator SaveClassic()
@@ -796,6 +797,7 @@ public class GameFlowManager : MonoBehaviour {
 		yield return StartCoroutine(UIM.AnimGoOrComplCoroutine(true));
 
 		//now its playable
+		levelFullyLoaded = true;
 
 		yield return null;
 		UIM.fullscreenBlocker.gameObject.SetActive (false);
