@@ -33,6 +33,7 @@ public class GameManager : MonoBehaviour
 	{
 		typeOfThisLevel = mode;
 		thisLevelID = number - 1;
+		LLM.DestroyLevel(); //a level left through the menus is still on the board
 		if (mode == 0)
 			LLM.CreateClassicLevel();
 		else if (mode == 1)

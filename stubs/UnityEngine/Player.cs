@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static List<GridLayoutGroup> grids = new List<GridLayoutGroup>();
 		internal static int W, H, tick;
 		internal static bool loading, quit;
-		internal static TextWriter Out = Console.Out;
+		public static TextWriter Out = Console.Out;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		//resets the engine, then builds the scene: Awake/OnEnable of what buildScene made run after it, in creation order
@@ -63,53 +63,57 @@ namespace UnityEngine
 			Out = output;
 			string line;
 			while (!quit && (line = commands.ReadLine()) != null)
-			{
-				output.WriteLine("> " + line);
-				string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				switch (a.Length > 0 ? a[0] : "")
-				{
-					case "wait":
-						for (int i = (int)Math.Round(F(a[1]) * 60); i > 0; i--)
-							Frame();
-						break;
-					case "click":
-						Click(string.Join(" ", a, 1, a.Length - 1));
-						break;
-					case "touch":
-						Finger(TouchPhase.Began, F(a[1]), F(a[2]));
-						Finger(TouchPhase.Ended, F(a[1]), F(a[2]));
-						break;
-					case "swipe":
-						for (int i = 0; i <= 11; i++)
-							Finger(i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved, F(a[1]) + F(a[3]) * Math.Min(i, 10) / 10, F(a[2]) + F(a[4]) * Math.Min(i, 10) / 10);
-						break;
-					case "drag":
-						Drag(string.Join(" ", a, 1, a.Length - 2), F(a[a.Length - 1]));
-						break;
-					case "key":
-						Input.escape = true;
-						Frame();
-						Input.escape = false;
-						break;
-					case "focus":
-						Send("OnApplicationFocus", a[1] == "on");
-						break;
-					case "pause":
-						Send("OnApplicationPause", a[1] == "on");
-						break;
-					case "screen":
-						foreach (GameObject o in objects.ToArray())
-							if (o.transform.p == null)
-								Print(o.transform);
-						break;
-					case "quit":
-						quit = true;
-						break;
-				}
-			}
+				Command(line);
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.gameObject.activeInHierarchy)
 					Call(b, "OnApplicationQuit");
+		}
+
+		//one device command, echoed to Out
+		public static void Command(string line)
+		{
+			Out.WriteLine("> " + line);
+			string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			switch (a.Length > 0 ? a[0] : "")
+			{
+				case "wait":
+					for (int i = (int)Math.Round(F(a[1]) * 60); i > 0; i--)
+						Frame();
+					break;
+				case "click":
+					Click(string.Join(" ", a, 1, a.Length - 1));
+					break;
+				case "touch":
+					Finger(TouchPhase.Began, F(a[1]), F(a[2]));
+					Finger(TouchPhase.Ended, F(a[1]), F(a[2]));
+					break;
+				case "swipe":
+					for (int i = 0; i <= 11; i++)
+						Finger(i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved, F(a[1]) + F(a[3]) * Math.Min(i, 10) / 10, F(a[2]) + F(a[4]) * Math.Min(i, 10) / 10);
+					break;
+				case "drag":
+					Drag(string.Join(" ", a, 1, a.Length - 2), F(a[a.Length - 1]));
+					break;
+				case "key":
+					Input.escape = true;
+					Frame();
+					Input.escape = false;
+					break;
+				case "focus":
+					Send("OnApplicationFocus", a[1] == "on");
+					break;
+				case "pause":
+					Send("OnApplicationPause", a[1] == "on");
+					break;
+				case "screen":
+					foreach (GameObject o in objects.ToArray())
+						if (o.transform.p == null)
+							Print(o.transform);
+					break;
+				case "quit":
+					quit = true;
+					break;
+			}
 		}
 
 		static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
