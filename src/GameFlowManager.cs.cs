@@ -836,7 +836,7 @@ public class GameFlowManager : MonoBehaviour {
 			Time.timeScale = 1;
 			SM.enabled = true;
 			gamePaused = false;
-			AM.ballSoundSource.mute = false;
+			AM.ballSoundSource.mute = !(allSounds && sounds);
 		}
 	}
 
