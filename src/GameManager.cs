@@ -172,6 +172,9 @@ public class GameManager : MonoBehaviour
 	{
 		if (movesHistory.Count == 0)
 			return;
+		foreach (GameObject g in gameTiles) //not while a tile is still sliding
+			if (g != null && Vector3.Distance(g.transform.localPosition, new Vector3(Mathf.RoundToInt(g.transform.localPosition.x), Mathf.RoundToInt(g.transform.localPosition.y))) > 0)
+				return;
 		MovesHistory last = movesHistory[movesHistory.Count - 1];
 		movesHistory.RemoveAt(movesHistory.Count - 1);
 		TileOf(last.id).MoveMe(dirs[(last.move + 2) % 4], true, this);

@@ -118,6 +118,7 @@ public static class GameStart
 		//UI: the canvas maps 1080 canvas units across the screen, so a UI object's position is its pixel
 		Transform canvas = Rect("Canvas", null, cam.pixelWidth / 2f, cam.pixelHeight / 2f, 1080, 1920);
 		canvas.localScale = Vector3.one * (cam.pixelWidth / 1080f);
+		float top = 540f * cam.pixelHeight / cam.pixelWidth; //the canvas's top edge; what sits at an edge is placed from it
 		canvas.gameObject.AddComponent<GraphicRaycaster>();
 		canvas.gameObject.AddComponent<EventSystem>();
 		canvas.gameObject.AddComponent<GraphicRaycasterRaycasterExample>();
@@ -155,10 +156,10 @@ public static class GameStart
 		GFM.MLM.playBtn = UIM.movingLock.playImage.gameObject;
 
 		UIM.mainMenuMovingStuff[3] = Rect("Top Slot", mainMenu, 0, 0, 1080, 1920);
-		Picture("Title", UIM.mainMenuMovingStuff[3], 0, 700, 800, 300);
-		LcM.UI_Settings = Label("Settings Label", Tap("Settings", UIM.mainMenuMovingStuff[3], -300, -750, () => UIM.ShowMenu(4)).transform, 0, 0);
-		LcM.UI_Info = Label("Info Label", Tap("Info", UIM.mainMenuMovingStuff[3], 0, -750, () => UIM.ShowMenu(5)).transform, 0, 0);
-		LcM.UI_Quit = Label("Quit Label", Tap("Quit", UIM.mainMenuMovingStuff[3], 300, -750, () => GFM.QuitButton(true)).transform, 0, 0);
+		Picture("Title", UIM.mainMenuMovingStuff[3], 0, top - 260, 800, 300);
+		LcM.UI_Settings = Label("Settings Label", Tap("Settings", UIM.mainMenuMovingStuff[3], -300, 210 - top, () => UIM.ShowMenu(4)).transform, 0, 0);
+		LcM.UI_Info = Label("Info Label", Tap("Info", UIM.mainMenuMovingStuff[3], 0, 210 - top, () => UIM.ShowMenu(5)).transform, 0, 0);
+		LcM.UI_Quit = Label("Quit Label", Tap("Quit", UIM.mainMenuMovingStuff[3], 300, 210 - top, () => GFM.QuitButton(true)).transform, 0, 0);
 
 		//The three mode menus: menuObjects 1 classic, 2 star, 3 moving
 		RM.titleLogo = new RectTransform[3];
@@ -169,11 +170,11 @@ public static class GameStart
 			string m = modeNames[mode];
 			Transform menu = Rect(m + " Menu", canvas, 0, 0, 1080, 1920);
 			UIM.menuObjects.Add(menu.gameObject);
-			Tap(m + " Back", menu, -420, 820, () => UIM.ShowMenu(0));
-			menuTitles[mode] = Label(m + " Title", menu, 0, 820);
-			Text starsInMenu = Label(m + " Menu Stars", menu, 400, 820);
-			RM.titleLogo[mode] = Picture(m + " Logo", menu, 0, 680, 600, 150).rectTransform;
-			RM.balls[mode] = Picture(m + " Ball", menu, 0, 530).rectTransform;
+			Tap(m + " Back", menu, -420, top - 140, () => UIM.ShowMenu(0));
+			menuTitles[mode] = Label(m + " Title", menu, 0, top - 140);
+			Text starsInMenu = Label(m + " Menu Stars", menu, 400, top - 140);
+			RM.titleLogo[mode] = Picture(m + " Logo", Rect(m + " Header", menu, 0, top - 230), 0, -50, 600, 150).rectTransform;
+			RM.balls[mode] = Picture(m + " Ball", menu, 0, top - 430).rectTransform;
 
 			Transform area = Rect(m + " Levels", menu, 0, -100, 1080, 1300);
 			RectTransform center = Rect(m + " Center", area, 0, 0);
@@ -196,7 +197,7 @@ public static class GameStart
 				parents[p].twentyLevels = new LevelSelectionButton[20];
 				for (int i = 0; i < 20; i++)
 					parents[p].twentyLevels[i] = LevelButton(m + " Level " + (p * 20 + i + 1), pages[p], GFM);
-				dots[p] = Picture(m + " Dot " + (p + 1), menu, p * 60 - 30, -820, 40, 40).gameObject;
+				dots[p] = Picture(m + " Dot " + (p + 1), menu, p * 60 - 30, 140 - top, 40, 40).gameObject;
 				dots[p].SetActive(false);
 			}
 			GameObject left = Tap(m + " Previous Page", menu, -480, -100, null, 80, 150).gameObject;
@@ -267,13 +268,13 @@ public static class GameStart
 			int id = i + 1;
 			Label(languages[i] + " Label", Tap(languages[i], settings, (i % 3) * 300 - 300, -200 - (i / 3) * 150, () => LcM.ChangeLanguagetTo(id), 250, 120).transform, 0, 0, languages[i]);
 		}
-		LcM.UI_Back = Label("Settings Back Label", Tap("Settings Back", settings, 0, -750, () => UIM.ShowMenu(0)).transform, 0, 0);
+		LcM.UI_Back = Label("Settings Back Label", Tap("Settings Back", settings, 0, 210 - top, () => UIM.ShowMenu(0)).transform, 0, 0);
 
 		//Info menu
 		Transform info = Rect("Info Menu", canvas, 0, 0, 1080, 1920);
 		UIM.menuObjects.Add(info.gameObject);
 		LcM.UI_InfoText = Label("Info Text", info, 0, 200, "", 900, 800);
-		Tap("Info Back", info, 0, -750, () => UIM.ShowMenu(0));
+		Tap("Info Back", info, 0, 210 - top, () => UIM.ShowMenu(0));
 
 		//Game UI
 		GameObject gameUI = Rect("Game UI", canvas, 0, 0, 1080, 1920).gameObject;
@@ -283,18 +284,18 @@ public static class GameStart
 		Text[] topTexts = new Text[3];
 		for (int mode = 0; mode < 3; mode++)
 		{
-			UIM.topPanels[mode] = Rect(modeNames[mode] + " Top", g, 0, 850, 600, 120);
+			UIM.topPanels[mode] = Rect(modeNames[mode] + " Top", g, 0, top - 90, 600, 120);
 			topTexts[mode] = Label(modeNames[mode] + " Top Label", UIM.topPanels[mode], 0, 0);
 		}
 		LcM.UI_TopClassic = topTexts[0]; LcM.UI_TopStar = topTexts[1]; LcM.UI_TopMoving = topTexts[2];
 		LcM.UI_ClassicMode = new[] { playLabels[1], menuTitles[0], topTexts[0] };
 		LcM.UI_StarMode = new[] { playLabels[0], menuTitles[1], topTexts[1] };
 		LcM.UI_MovingMode = new[] { playLabels[2], menuTitles[2], topTexts[2] };
-		Tap("Pause", g, -450, 850, () => GFM.PauseGame(true));
-		Tap("Levels", g, 450, 850, GFM.ShowLevelsMenu);
-		LcM.UI_Level = Label("Level Label", g, 300, 730);
-		UIM.levelNumText = Label("Level Number", g, 420, 730);
-		UIM.bigPanelContent = Rect("Moves Panel", g, 0, 620, 1000, 150).gameObject;
+		Tap("Pause", g, -450, top - 90, () => GFM.PauseGame(true));
+		Tap("Levels", g, 450, top - 90, GFM.ShowLevelsMenu);
+		LcM.UI_Level = Label("Level Label", g, 300, top - 190);
+		UIM.levelNumText = Label("Level Number", g, 420, top - 190);
+		UIM.bigPanelContent = Rect("Moves Panel", g, 0, top - 300, 1000, 150).gameObject;
 		Transform movesPanel = UIM.bigPanelContent.transform;
 		LcM.UI_Move = Label("Moves Label", movesPanel, -300, 40);
 		UIM.movesCountText = Label("Moves", movesPanel, -300, -40);
@@ -302,8 +303,8 @@ public static class GameStart
 		UIM.targetMovesText = Label("Target", movesPanel, 0, -40);
 		LcM.UI_Best = Label("Best Label", movesPanel, 300, 40);
 		UIM.bestMovesText = Label("Best", movesPanel, 300, -40);
-		UIM.bigPanelLogo = Picture("Star Mode Logo", g, 0, 620, 600, 150).gameObject;
-		Transform topStars = Rect("Top Stars", g, 0, 450, 600, 200);
+		UIM.bigPanelLogo = Picture("Star Mode Logo", g, 0, top - 300, 600, 150).gameObject;
+		Transform topStars = Rect("Top Stars", g, 0, top - 440, 600, 200);
 		UIM.topStars = new RectTransform[3];
 		UIM.topStarsForCollection = new RectTransform[3];
 		UIM.topStarsPs = new ParticleSystem[3];
@@ -314,15 +315,15 @@ public static class GameStart
 			UIM.topStarsForCollection[i] = Picture("Flying Star " + (i + 1), topStars, 0, 0).rectTransform;
 			UIM.topStarsPs[i] = Particles("Top Star Sparkles " + (i + 1), topStars);
 		}
-		UIM.restartGame = Tap("Restart", g, -350, -800, GFM.Restart, 250, 150);
+		UIM.restartGame = Tap("Restart", g, -350, 160 - top, GFM.Restart, 250, 150);
 		LcM.UI_Restart = Label("Restart Label", UIM.restartGame.transform, 0, 0);
-		UIM.hintsGame = Tap("Hint", g, 0, -800, GFM.ShowHint, 250, 150);
+		UIM.hintsGame = Tap("Hint", g, 0, 160 - top, GFM.ShowHint, 250, 150);
 		Text hintLabel = Label("Hint Label", UIM.hintsGame.transform, 0, 0);
 		Particles("Hint Sparkles", UIM.hintsGame.transform);
 		UIM.hintsGamePlus1 = Label("Hint Plus", UIM.hintsGame.transform, 0, 0);
-		UIM.stepBack = Tap("Step Back", g, 350, -800, GM.BackupFromMove, 250, 150);
+		UIM.stepBack = Tap("Step Back", g, 350, 160 - top, GM.BackupFromMove, 250, 150);
 		LcM.UI_Undo = Label("Step Back Label", UIM.stepBack.transform, 0, 0);
-		UIM.faster = Tap("Faster", g, 350, -800, GM.ball.GetComponent<BallScript>().Faster, 250, 150);
+		UIM.faster = Tap("Faster", g, 350, 160 - top, GM.ball.GetComponent<BallScript>().Faster, 250, 150);
 		LcM.UI_Faster = Label("Faster Label", UIM.faster.transform, 0, 0);
 		UIM.startPlayingText = Label("Start Banner", g, 0, 0, "", 1000, 200).rectTransform;
 		LcM.UI_StartPlaying = UIM.startPlayingText.GetComponent<Text>();
@@ -332,7 +333,7 @@ public static class GameStart
 		GM.panelBlockingButtons.SetActive(false);
 
 		//Won / lost panel
-		UIM.gameWon = Picture("Won Panel", canvas, 0, 0, 900, 1300).rectTransform;
+		UIM.gameWon = Picture("Won Panel", canvas, 0, 0, 1080, 1920).rectTransform;
 		Transform won = UIM.gameWon;
 		UIM.gameWonInner = Rect("Won Inner", won, 0, 0, 900, 1300);
 		UIM.wonPanelHeader = Label("Won Header", UIM.gameWonInner, 0, 500);
@@ -482,7 +483,7 @@ public static class GameStart
 		LockUnlocking lockUnlocking = Rect(mode + " Lock", button, 0, 0, 700, 250).gameObject.AddComponent<LockUnlocking>();
 		lockUnlocking.lockImage = Picture(mode + " Lock Image", lockUnlocking.transform, -250, 0);
 		lockUnlocking.lockImage2 = Picture(mode + " Lock Shade", lockUnlocking.transform, 0, 0, 700, 250);
-		lockUnlocking.lockText = starsOnLock = Label(mode + " Lock Stars", lockUnlocking.transform, 0, -50);
+		lockUnlocking.lockText = starsOnLock = Label(mode + " Lock Stars", lockUnlocking.transform, 0, -100);
 		lockUnlocking.particles = Particles(mode + " Lock Sparkles", lockUnlocking.transform);
 		lockUnlocking.playImage = Picture(mode + " Play Icon", button, 250, 0);
 		return lockUnlocking;

@@ -251,7 +251,8 @@ public class JobTests
 		game.Slide(12, 0); game.Slide(12, 2); game.Slide(12, 0);
 		Assert.DoesNotContain("Top Star 3", game.Do("wait 1", "screen"));
 
-		string screen = game.Do("click Step Back", "wait 1", "screen");
+		// a second tap while the tile slides back is not taken
+		string screen = game.Do("click Step Back", "click Step Back", "wait 1", "screen");
 		Assert.Contains("Text Moves \"2\"", screen);
 		Assert.Contains("Top Star 3", screen);
 		Assert.Equal(new Vector3(3, 0), GameRun.GM.TileOf(12).transform.localPosition);
@@ -384,6 +385,7 @@ public class JobTests
 	{
 		Assert.Contains("Button Play Star on (768, 1222)", game.Start(1536, 2048).Screen());
 		Assert.Equal(0.85f, GameRun.GFM.gameParent.transform.localScale.x);
+		Assert.Contains("Button Hint on (768, 228)", game.Open("Star", 1) + game.Screen());
 		Assert.Contains("Button Play Star on (640, 1327)", game.Start(1280, 1920).Screen());
 		Assert.Equal(0.95f, GameRun.GFM.gameParent.transform.localScale.x);
 		game.Start(1200, 1920);

@@ -177,4 +177,13 @@ public class RuleTests
 		Assert.DoesNotContain("Text Paused", screen);
 		Assert.Contains("Button Won Next on", screen);
 	}
+
+	[Fact]
+	public void ReminderTimeIsReadBackAfterTheMachinesLanguageChanged()
+	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		game.Start().Quit();
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+		Assert.Contains("Button Play Star on (540, 1290)", game.Start().Screen());
+	}
 }

@@ -43,6 +43,8 @@ namespace UnityEngine
 			Input.multiTouchEnabled = true;
 			Camera.main = null;
 			Random.r = new System.Random(0);
+			//dates and numbers are written the same way whatever the machine's language, as on the phone
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			Application.persistentDataPath = dataPath;
 			Application.targetFrameRate = -1;
 			Directory.CreateDirectory(dataPath);
@@ -194,8 +196,21 @@ namespace UnityEngine
 				Out.WriteLine("click " + name + ": inactive");
 			else if (!b.interactable)
 				Out.WriteLine("click " + name + ": not interactable");
+			else if (Cover(b.transform) is GameObject top)
+				Out.WriteLine("click " + name + ": covered by " + top.name);
 			else
 				Frame(b.onClick.Invoke);
+		}
+
+		//the front-most UI element at the button's centre, when it is not the button or a part of it
+		static GameObject Cover(Transform button)
+		{
+			List<RaycastResult> hits = new List<RaycastResult>();
+			objects.Find(o => o.activeInHierarchy && o.GetComponent<GraphicRaycaster>() != null)?.GetComponent<GraphicRaycaster>().Raycast(new PointerEventData(null) { position = button.position }, hits);
+			Transform t = hits.Count > 0 ? hits[0].gameObject.transform : button;
+			while (t != null && t != button)
+				t = t.parent;
+			return t == null ? hits[0].gameObject : null;
 		}
 
 		static void Drag(string name, float dx)
