@@ -335,7 +335,15 @@ public static class GameStart
 		//Won / lost panel
 		UIM.gameWon = Picture("Won Panel", canvas, 0, 0, 1080, 1920).rectTransform;
 		Transform won = UIM.gameWon;
-		UIM.gameWonInner = Rect("Won Inner", won, 0, 0, 900, 1300);
+		//the unlock banners wait behind the inner panel until ShowPlayerNewMode slides them out
+		UIM.gameWonUnlocks = new RectTransform[2];
+		UIM.gameWonUnlocksTxt = new Text[2];
+		for (int i = 0; i < 2; i++)
+		{
+			UIM.gameWonUnlocksTxt[i] = Label((i == 0 ? "Classic" : "Moving") + " Unlocked Banner", won, 0, 0, "", 800, 150);
+			UIM.gameWonUnlocks[i] = UIM.gameWonUnlocksTxt[i].rectTransform;
+		}
+		UIM.gameWonInner = Picture("Won Inner", won, 0, 0, 900, 1300).rectTransform;
 		UIM.wonPanelHeader = Label("Won Header", UIM.gameWonInner, 0, 500);
 		LcM.UI_HeaderWonLost = UIM.wonPanelHeader;
 		UIM.solvedInText = Label("Solved In", UIM.gameWonInner, 0, 330);
@@ -348,13 +356,6 @@ public static class GameStart
 			Image star = Picture("Won Star " + (i + 1), UIM.gameWonInner, i * 220 - 220, i == 1 ? 60 : 0);
 			UIM.wonStars[i] = star.gameObject.AddComponent<CompleteStar>();
 			Particles("Won Star Sparkles " + (i + 1), star.transform);
-		}
-		UIM.gameWonUnlocks = new RectTransform[2];
-		UIM.gameWonUnlocksTxt = new Text[2];
-		for (int i = 0; i < 2; i++)
-		{
-			UIM.gameWonUnlocksTxt[i] = Label((i == 0 ? "Classic" : "Moving") + " Unlocked Banner", won, 0, 0, "", 800, 150);
-			UIM.gameWonUnlocks[i] = UIM.gameWonUnlocksTxt[i].rectTransform;
 		}
 		Transform wonButtons = Rect("Won Buttons", won, 0, -500, 900, 300);
 		UIM.levels = Tap("Won Levels", wonButtons, -300, 170, GFM.ShowLevelsMenu);

@@ -186,4 +186,18 @@ public class RuleTests
 		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
 		Assert.Contains("Button Play Star on (540, 1290)", game.Start().Screen());
 	}
+
+	[Fact]
+	public void EveryLanguageHoldsEveryTextTheGameReads()
+	{
+		game.Start().Do("click Settings");
+		LocalizationManager LcM = GameRun.GFM.LcM;
+		foreach (string language in new[] { "English", "German", "Spanish", "French", "Italian", "Portuguese" })
+		{
+			game.Do("click " + language);
+			foreach (System.Reflection.FieldInfo f in typeof(LocalizationManager).GetFields())
+				if (f.FieldType == typeof(string) && !f.Name.EndsWith("Key"))
+					Assert.False(string.IsNullOrEmpty((string)f.GetValue(LcM)), language + " " + f.Name);
+		}
+	}
 }
