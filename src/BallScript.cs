@@ -75,9 +75,7 @@ public class BallScript : MonoBehaviour
 	{
 		if (e < 0)
 			return tile.transform.position;
-		if (tile.forSpline[e] != null)
-			return tile.forSpline[e].transform.position;
-		return tile.transform.position + (Vector3)GameManager.dirs[e] * 0.5f;
+		return tile.transform.TransformPoint(GameManager.dirs[e] * 0.5f);
 	}
 
 	//moving mode with a hint: the hand stays on the hint's tile while it slides

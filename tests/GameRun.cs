@@ -74,4 +74,19 @@ public class GameRun
 			printed += Do("click Won Next", "wait 3") + Solve();
 		return printed + Do("click Won Levels", "click Star Back", "wait 5");
 	}
+
+	//runs with the machine's language set to language
+	public static string WithLanguage(string language, Func<string> run)
+	{
+		string old = Environment.GetEnvironmentVariable("LC_ALL");
+		Environment.SetEnvironmentVariable("LC_ALL", language);
+		try
+		{
+			return run();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("LC_ALL", old);
+		}
+	}
 }

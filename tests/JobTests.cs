@@ -8,20 +8,6 @@ public class JobTests
 {
 	GameRun game = new GameRun();
 
-	static string WithLanguage(string language, Func<string> run)
-	{
-		string old = Environment.GetEnvironmentVariable("LC_ALL");
-		Environment.SetEnvironmentVariable("LC_ALL", language);
-		try
-		{
-			return run();
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LC_ALL", old);
-		}
-	}
-
 	[Fact]
 	public void StartShowsTheMainMenuWithTotalsAndLocks()
 	{
@@ -36,7 +22,7 @@ public class JobTests
 	[Fact]
 	public void LanguageComesFromTheSystemAndTheSettingsAndLasts()
 	{
-		string screen = WithLanguage("de_DE.UTF-8", () => game.Start().Screen());
+		string screen = GameRun.WithLanguage("de_DE.UTF-8", () => game.Start().Screen());
 		Assert.Contains("Text Star Label \"Sternmodus\"", screen);
 		Assert.Equal(2, PlayerPrefs.GetInt("language"));
 
@@ -46,7 +32,7 @@ public class JobTests
 		Assert.Equal(45, GameRun.GFM.LcM.UI_TopClassic.fontSize);
 		game.Quit();
 
-		screen = WithLanguage("de_DE.UTF-8", () => game.Start().Screen());
+		screen = GameRun.WithLanguage("de_DE.UTF-8", () => game.Start().Screen());
 		Assert.Contains("Text Star Label \"Mode étoiles\"", screen);
 	}
 

@@ -151,16 +151,7 @@ public class RuleTests
 	[InlineData("ja_JP.UTF-8", 1, "Star Mode", "Your puzzles are waiting!")]
 	public void SystemLanguagePicksTheTextsAndTheReminder(string system, int saved, string starMode, string reminder)
 	{
-		string old = Environment.GetEnvironmentVariable("LC_ALL");
-		Environment.SetEnvironmentVariable("LC_ALL", system);
-		try
-		{
-			Assert.Contains("Text Star Label \"" + starMode + "\"", game.Start().Screen());
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LC_ALL", old);
-		}
+		Assert.Contains("Text Star Label \"" + starMode + "\"", GameRun.WithLanguage(system, () => game.Start().Screen()));
 		Assert.Equal(saved, PlayerPrefs.GetInt("language"));
 		Assert.Contains("\"" + reminder + "\"", game.Output.ToString());
 	}
