@@ -8,7 +8,7 @@ using UnityEngine;
 public class BallScript : MonoBehaviour
 {
 	public GameManager GM;
-	public bool moving; //while it rolls (no pause then)
+	public bool moving; //while it rolls, and from a win until the won panel (no pause then)
 	public float speed = 1; //tiles per second
 	public Tiles tile; //the tile under the ball
 
@@ -30,6 +30,9 @@ public class BallScript : MonoBehaviour
 		{
 			tile.usedExit = exit;
 			yield return StartCoroutine(Leg(exit));
+			// A slide under way ends first: the board holds its tile only then (GM.gameTiles).
+			while (Sliding())
+				yield return null;
 			Tiles next = GM.Next(tile, exit);
 			if (next == null)
 				break;
@@ -48,6 +51,14 @@ public class BallScript : MonoBehaviour
 		}
 		moving = false;
 		GM.GFM.AM.StopBallSound();
+	}
+
+	bool Sliding()
+	{
+		foreach (GameObject g in GM.gameTiles)
+			if (g != null && g.GetComponent<Tiles>().sliding)
+				return true;
+		return false;
 	}
 
 	void Enter(Tiles t)

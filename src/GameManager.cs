@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
 	//clean state on the freshly built board, and play on
 	public void RestartLevel()
 	{
+		HideHint(); //a hint ends with the restart (a paid hint starts its own after it)
 		movesHistory.Clear();
 		collectedStars = 0;
 		UIM.SetAllLevelUiObjects();
@@ -147,12 +148,14 @@ public class GameManager : MonoBehaviour
 	{
 		SetPlaying(false);
 		panelBlockingButtons.SetActive(true);
+		BallScript b = ball.GetComponent<BallScript>();
+		b.moving = true; //no pause from the path's completion until the won panel (GFM.PauseGame)
 		yield return UIM.StartCoroutine(UIM.AnimGoOrComplCoroutine(false));
 		if (roll)
 		{
-			BallScript b = ball.GetComponent<BallScript>();
 			b.speed = 4;
 			yield return b.StartCoroutine(b.Roll());
+			b.moving = true;
 		}
 		if (typeOfThisLevel != 1)
 			collectedStars = movesHistory.Count <= LLM.movesForThreeStars ? 3 : movesHistory.Count <= LLM.movesForTwoStars ? 2 : 1;
@@ -165,6 +168,7 @@ public class GameManager : MonoBehaviour
 			yield return GFM.StartCoroutine(GFM.SaveMoving());
 		yield return GFM.StartCoroutine(GFM.ReloadLevelMenus());
 		yield return UIM.StartCoroutine(UIM.ShowGameWon()); //turns panelBlockingButtons off
+		b.moving = false;
 	}
 
 	//the undo: the last move's tile slides back
@@ -202,7 +206,8 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		HideHint();
-		LevelWon();
+		if (PathFinder()) //the board can differ from the solution (a step back during the first level's hint)
+			LevelWon();
 	}
 
 	public void HideHint()

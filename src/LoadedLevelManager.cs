@@ -65,6 +65,7 @@ public class LoadedLevelManager : MonoBehaviour
 			Tiles t = tile.GetComponent<Tiles>();
 			t.gameId = i;
 			t.star = lt.star;
+			t.sliding = false; //a slide that the last level's end cut off
 			t.CheckEverything();
 			t.ShowTile();
 			GM.gameTiles[lt.x, lt.y] = tile;

@@ -29,6 +29,7 @@ public class Tiles : MonoBehaviour {
     /// </summary>
     [Header("Moving and exits")]
     public bool[] exits = new bool[4];
+    public bool sliding; //while MoveTowardsTarget runs: a slide the finger has let go
     public GameObject[] forSpline = new GameObject[4];
 
     /// <summary>
@@ -416,6 +417,7 @@ public class Tiles : MonoBehaviour {
     {
         // Moves 12 units per second, about 0.08 s for one cell, then snaps exactly onto the target
         // to remove leftover drift.
+        sliding = true;
         while (Vector3.Distance(tr.localPosition, (Vector3)target) > 0.02f)
         {
             tr.localPosition = Vector3.MoveTowards(tr.localPosition, (Vector3)target, Time.deltaTime * 12);
@@ -426,6 +428,7 @@ public class Tiles : MonoBehaviour {
             yield return null;
         }
         tr.localPosition = (Vector3)target;
+        sliding = false;
     }
 
     /// <summary>

@@ -75,7 +75,7 @@ public class JobTests
 		Assert.Contains("Text Notifications On Off \"On\"", game.Do("click Notifications", "screen"));
 		game.Quit();
 
-		// on again, and the reminder of the first start is still pending
+		// on again: the time of the cancelled reminder, kept in "notif", has not passed yet
 		printed = game.Start().Do("click Settings", "screen");
 		Assert.DoesNotContain("Notification scheduled", game.Output.ToString());
 		Assert.Contains("Text Notifications On Off \"On\"", printed);
@@ -175,7 +175,10 @@ public class JobTests
 		game.Open("Moving", 1);
 		BallScript ball = GameRun.GM.ball.GetComponent<BallScript>();
 		Assert.False(ball.moving);
+		// a tile slid away as the ball reaches it ends in its cell
+		game.Do("wait 2.5", "swipe 220 1067 200 0", "wait 2.2167", "swipe 433 1067 -200 0");
 		Assert.Contains("Text Solved In \"Try again\"", game.Do("wait 8", "screen"));
+		Assert.Equal(new Vector3(0, 2), GameRun.GM.TileOf(5).transform.localPosition);
 
 		game.Do("click Won Restart", "wait 3");
 		game.Slide(5, 1);
@@ -186,8 +189,8 @@ public class JobTests
 		Assert.Equal(new Vector3(1, 2), GameRun.GM.TileOf(5).transform.localPosition);
 		Assert.Contains("Text Solved In \"Solved in 1 moves\"", screen);
 
-		// faster: the ball is further along after the same time
-		game.Do("click Won Restart", "wait 3");
+		// faster: the ball is further along after the same time (after a restart that cuts a slide off)
+		game.Do("click Won Restart", "wait 3", "swipe 433 1280 0 -64", "click Restart", "wait 3");
 		game.Slide(5, 1);
 		game.Do("wait 3");
 		Vector3 normal = ball.transform.position;
@@ -242,6 +245,13 @@ public class JobTests
 		Assert.Contains("Text Moves \"2\"", screen);
 		Assert.Contains("Top Star 3", screen);
 		Assert.Equal(new Vector3(3, 0), GameRun.GM.TileOf(12).transform.localPosition);
+
+		// the first level's hint done on a board that a step back changed: no path, no win
+		game.Do("click Hint", "wait 1");
+		game.Slide(12, 0);
+		game.Do("click Step Back", "wait 1");
+		game.Slide(12, 3);
+		Assert.DoesNotContain("Solved in", game.Do("wait 9", "screen"));
 	}
 
 	[Fact]
@@ -256,6 +266,9 @@ public class JobTests
 		Assert.Contains("Text Moves \"0\"", screen);
 		Assert.Equal(new Vector3(3, 0), GameRun.GM.TileOf(12).transform.localPosition);
 		Assert.Equal(3, screen.Split("Image Top Star").Length - 1);
+
+		// a restart ends the first level's free hint
+		Assert.Contains("Button Hint on", game.Do("click Hint", "wait 1", "click Restart", "wait 3", "screen"));
 	}
 
 	[Fact]
@@ -350,6 +363,7 @@ public class JobTests
 
 		// not while the ball rolls
 		game.Slide(GameRun.Solution(1, 0)[0].id, GameRun.Solution(1, 0)[0].move);
+		Assert.DoesNotContain("Text Paused", game.Do("key escape", "wait 0.2", "screen")); // the path is complete
 		while (!GameRun.GM.ball.GetComponent<BallScript>().moving)
 			game.Do("wait 0.1");
 		Assert.DoesNotContain("Text Paused", game.Do("click Pause", "wait 0.2", "screen"));
