@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.SimpleAndroidNotifications;
 
 /// <summary>
@@ -224,7 +225,7 @@ public class GameFlowManager : MonoBehaviour {
 
 		// A reminder is only scheduled when none is recorded or the recorded 24-hour time has
 		// passed, so relaunching does not stack reminders.
-		if (!PlayerPrefs.HasKey("notif") || (PlayerPrefs.HasKey("notif") && DateTime.Now > DateTime.Parse(PlayerPrefs.GetString("notif"))))
+		if (!PlayerPrefs.HasKey("notif") || (PlayerPrefs.HasKey("notif") && DateTime.Now > DateTime.Parse(PlayerPrefs.GetString("notif"), CultureInfo.InvariantCulture)))
 			Send24HourNotification();
 
 		yield return new WaitForSeconds(0.2f);
@@ -625,7 +626,7 @@ public class GameFlowManager : MonoBehaviour {
 		if (temporarySave.classicLevelsSave.Count == (thisLevelID+1))
 		{
 
-			if (temporarySave.totalClassicStars == (temporarySave.classicLevelsSave.Count*3))
+			if (temporarySave.totalClassicStars - previousStarsOnThisLevel + temporarySave.classicLevelsSave[thisLevelID].stars == (temporarySave.classicLevelsSave.Count*3))
 			{
 				//oh shit you fuckin complete this shit
 				completedClassicLevels = true;
@@ -681,7 +682,7 @@ public class GameFlowManager : MonoBehaviour {
 		if (temporarySave.starLevelsSave.Count == (thisLevelID+1))
 		{
 			
-			if (temporarySave.totalStarStars == (temporarySave.starLevelsSave.Count*3))
+			if (temporarySave.totalStarStars - previousStarsOnThisLevel + temporarySave.starLevelsSave[thisLevelID].stars == (temporarySave.starLevelsSave.Count*3))
 			{
 				//oh shit you fuckin complete this shit
 				completedStarLevels = true;
@@ -729,7 +730,7 @@ public class GameFlowManager : MonoBehaviour {
 		if (temporarySave.movingLevelsSave.Count == (thisLevelID+1))
 		{
 			
-			if (temporarySave.totalMovingStars == (temporarySave.movingLevelsSave.Count*3))
+			if (temporarySave.totalMovingStars - previousStarsOnThisLevel + temporarySave.movingLevelsSave[thisLevelID].stars == (temporarySave.movingLevelsSave.Count*3))
 			{
 				//oh shit you fuckin complete this shit
 				completedMovingLevels = true;
@@ -935,7 +936,7 @@ public class GameFlowManager : MonoBehaviour {
 		if (!notifications)
 			return;
 		// Does nothing while a reminder recorded earlier is still in the future.
-		if (PlayerPrefs.HasKey("notif") && DateTime.Now < DateTime.Parse(PlayerPrefs.GetString("notif")))
+		if (PlayerPrefs.HasKey("notif") && DateTime.Now < DateTime.Parse(PlayerPrefs.GetString("notif"), CultureInfo.InvariantCulture))
 			return;
 		var notificationParams = new NotificationParams
 		{
@@ -954,8 +955,8 @@ public class GameFlowManager : MonoBehaviour {
 		
 		NotificationManager.SendCustom(notificationParams);
 		// The stored time uses DateTime.ToString and is read back with DateTime.Parse, both using
-		// the current culture.
-		PlayerPrefs.SetString("notif", DateTime.Now.AddHours(24).ToString());
+		// the invariant culture, so a change of the device's language between launches reads it back.
+		PlayerPrefs.SetString("notif", DateTime.Now.AddHours(24).ToString(CultureInfo.InvariantCulture));
 	}
 
 	void OnApplicationQuit ()

@@ -29,13 +29,13 @@ public class GraphicRaycasterRaycasterExample : MonoBehaviour
 			{
 			//Set up the new Pointer Event
 			m_PointerEventData = new PointerEventData(m_EventSystem);
-			//Set the Pointer Event Position to that of the mouse position
-			m_PointerEventData.position = Input.mousePosition;
+			//Set the Pointer Event Position to that of the first touch
+			m_PointerEventData.position = Input.GetTouch(0).position;
 			
 			//Create a list of Raycast Results
 			List<RaycastResult> results = new List<RaycastResult>();
 			
-			//Raycast using the Graphics Raycaster and mouse click position
+			//Raycast using the Graphics Raycaster and the touch position
 			m_Raycaster.Raycast(m_PointerEventData, results);
 			
 			//For every result returned, output the name of the GameObject on the Canvas hit by the Ray

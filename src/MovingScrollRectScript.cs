@@ -157,7 +157,7 @@ public class MovingScrollRectScript : MonoBehaviour
 
         if (minPanelId == 0)
             leftButton.SetActive(false);
-        else if (minPanelId == MLM.usedPanels - 1)
+        if (minPanelId == MLM.usedPanels - 1)
             rightButton.SetActive(false);
     }
 }

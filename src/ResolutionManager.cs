@@ -129,12 +129,12 @@ public class ResolutionManager : MonoBehaviour
 		for (int i = 0; i < 3; i++)
 		{
 			titleLogo[i].anchoredPosition = new Vector2(0f, -5f);
-			titleLogo[i].localScale = new Vector3(.9f, .9f);
+			titleLogo[i].localScale = new Vector3(.9f, .9f, 1f);
 		}
 
 		// The parent is shrunk to 0.9 and lowered 140 so the three buttons, spaced 295 apart, fit
 		// the wider 3:4 screen.
-		mainMenuButtonsParent.localScale = new Vector3(.9f, .9f);
+		mainMenuButtonsParent.localScale = new Vector3(.9f, .9f, 1f);
 		mainMenuButtonsParent.anchoredPosition = new Vector2(0f, -140f);
 		mainMenuButtons[0].anchoredPosition = new Vector2(0f, 310f);
 		mainMenuButtons[1].anchoredPosition = new Vector2(0f, 15f);

@@ -171,10 +171,10 @@ public class ScrollRectScript : MonoBehaviour
         leftButton.SetActive(true);
         rightButton.SetActive(true);
 
-        // When only one page is used, the left button hides and the right stays visible.
+        // When only one page is used, both buttons hide.
         if (minPanelId == 0)
             leftButton.SetActive(false);
-        else if (minPanelId == CLM.usedPanels - 1)
+        if (minPanelId == CLM.usedPanels - 1)
             rightButton.SetActive(false);
     }
 }

@@ -166,10 +166,10 @@ public class StarScrollRectScript : MonoBehaviour
         leftButton.SetActive(true);
         rightButton.SetActive(true);
 
-        // When only one page is used, the left button hides and the right stays visible.
+        // When only one page is used, both buttons hide.
         if (minPanelId == 0)
             leftButton.SetActive(false);
-        else if (minPanelId == SLM.usedPanels - 1)
+        if (minPanelId == SLM.usedPanels - 1)
             rightButton.SetActive(false);
     }
 }

@@ -69,6 +69,9 @@ public class SwipeManager : MonoBehaviour
                         oldPosX = (int)oldPosition.x;
                         oldPosY = (int)oldPosition.y;
                         check = true;
+                        // A new drag starts clean, even while the last move's tile still slides.
+                        moving = false;
+                        direction = 9;
                     }
                 }
             }
@@ -279,6 +282,10 @@ public class SwipeManager : MonoBehaviour
             yield break;
 
         Vector2 placeToGo = Vector2.zero;
+        // This move's tile and cell, as a new touch takes the fields while the tile slides.
+        GameObject movedTile = swipedTile;
+        Tiles movedTileScript = tileScript;
+        int movedX = oldPosX, movedY = oldPosY;
 
         // Direction 1 to 4 is stored in the history as move 0 to 3.
         int executedMove = (int)direction - 1;
@@ -313,14 +320,14 @@ public class SwipeManager : MonoBehaviour
         yield return StartCoroutine(tileScript.MoveTowardsTarget(oldPosition + placeToGo, GM));
         // Clearing the old cell before writing the new one keeps the tile in exactly one grid
         // slot.
-        GM.gameTiles[oldPosX, oldPosY] = null;
-        oldPosX += (int)placeToGo.x;
-        oldPosY += (int)placeToGo.y;
-        GM.gameTiles[oldPosX, oldPosY] = swipedTile;
+        GM.gameTiles[movedX, movedY] = null;
+        movedX += (int)placeToGo.x;
+        movedY += (int)placeToGo.y;
+        GM.gameTiles[movedX, movedY] = movedTile;
 
         if (!removingMove && GM.playing)
         {
-            GM.movesHistory.Add(new MovesHistory(tileScript.gameId, executedMove));
+            GM.movesHistory.Add(new MovesHistory(movedTileScript.gameId, executedMove));
             if (!GM.enabledHint)
             {
                 // The win check runs only when no hint is active; with a hint on, foundPath stays
@@ -366,8 +373,12 @@ public class SwipeManager : MonoBehaviour
         {
             GM.LevelWon();
         }
-        moving = false;
-        direction = 9;
+        // A drag begun while this tile slid keeps its own state.
+        if (!check)
+        {
+            moving = false;
+            direction = 9;
+        }
 
         yield return null;
     }

@@ -84,7 +84,7 @@ public class Tween : MonoBehaviour {
 		// target along the approach direction and back.
 		while(time < step / 4) 
 		{
-			tr.localPosition = newPosition + direction * Mathf.Sin(Mathf.PI * (time * (step * 4))) * sizeOfOvershoot;
+			tr.localPosition = newPosition + direction * Mathf.Sin(Mathf.PI * (time / (step / 4))) * sizeOfOvershoot;
 			time += Time.fixedDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}
@@ -135,9 +135,7 @@ public class Tween : MonoBehaviour {
 		while (elapsedTime < time) 
 		{
 			tr.localScale = Vector3.Lerp(tr.localScale, newScale, elapsedTime / time);
-			// Advances by fixedDeltaTime rather than real frame time, so duration depends on frame
-			// count.
-			elapsedTime += Time.fixedDeltaTime;
+			elapsedTime += Time.unscaledDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		tr.localScale = newScale;
@@ -163,9 +161,9 @@ public class Tween : MonoBehaviour {
 
 		while(time < step / 4) 
 		{
-			tr.localScale = newScale + direction * Mathf.Sin(Mathf.PI * (time * (step * 4))) * sizeOfOverShoot;
-			// Here the overshoot is timed by deltaTime, while the step above uses fixedDeltaTime.
-			time += Time.deltaTime;
+			tr.localScale = newScale + direction * Mathf.Sin(Mathf.PI * (time / (step / 4))) * sizeOfOverShoot;
+			// Here the overshoot is timed by unscaled time, so it ends while the game is paused.
+			time += Time.unscaledDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 
@@ -278,9 +276,8 @@ public class Tween : MonoBehaviour {
 		
 		while (elapsedTime < time)
 		{
-			// The offset is absolute around the parent origin, not around the old position; the
-			// old position is restored afterwards.
-			tr.localPosition = Random.insideUnitCircle * shakeAmount;
+			// The offset is around the old position, which is restored afterwards.
+			tr.localPosition = oldPosition + (Vector3)(Random.insideUnitCircle * shakeAmount);
 			elapsedTime += Time.unscaledDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}

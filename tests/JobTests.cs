@@ -162,6 +162,12 @@ public class JobTests
 		string screen = game.Screen();
 		Assert.Equal(3, screen.Split("Star - star").Length - 1);
 
+		// a swipe begun while the last swipe's tile still slides moves its own tile into its own cell
+		screen = game.Do("swipe 220 640 0 85", "swipe 647 1280 -213 0", "wait 1", "screen");
+		Assert.Contains("Sprite Corner 1 corner corner 0 (433, 1280)", screen);
+		Assert.Equal("Straight 3 Corner 1", GameRun.GM.gameTiles[0, 1]?.name + " " + GameRun.GM.gameTiles[1, 3]?.name);
+		game.Do("click Step Back", "wait 1");
+
 		screen = game.Solve();
 		Assert.Contains("Text Target Best \"Collected stars: 3\"", screen);
 		Assert.Contains("Won Star 3", screen);

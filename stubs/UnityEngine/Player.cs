@@ -43,8 +43,6 @@ namespace UnityEngine
 			Input.multiTouchEnabled = true;
 			Camera.main = null;
 			Random.r = new System.Random(0);
-			//dates and numbers are written the same way whatever the machine's language, as on the phone
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			Application.persistentDataPath = dataPath;
 			Application.targetFrameRate = -1;
 			Directory.CreateDirectory(dataPath);
