@@ -210,11 +210,6 @@ public class LocalizationManager : MonoBehaviour
 	[Header("New localized UI")]
 	public Text UI_Notif;
 
-	/// <summary>
-	/// Not read or written by any code in this class.
-	/// </summary>
-	static System.Collections.Generic.Dictionary<string, int> dn;
-
 	//Initialize localization manager
 	public void Init()
 	{
