@@ -54,7 +54,7 @@ public class SwipeManager : MonoBehaviour
             t = Input.GetTouch(0);
             if (t.phase == TouchPhase.Began)
             {
-                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint((Vector2)t.position), -Vector2.up);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), -Vector2.up);
                 if (hit.collider != null)
                 {
                     if (hit.collider.tag == "corner" || hit.collider.tag == "straight" || hit.collider.tag == "empty")
@@ -127,7 +127,7 @@ public class SwipeManager : MonoBehaviour
         if (GM.UIM.fullscreenBlocker.gameObject.activeInHierarchy) return;
         // The direction is fixed only once, after the finger has moved more than 0.1 world units;
         // later movement cannot change the axis.
-        if (!dirCheck && Vector2.Distance(Camera.main.ScreenToWorldPoint((Vector2)t.position), Camera.main.ScreenToWorldPoint(firstPress)) > 0.1f)
+        if (!dirCheck && Vector2.Distance(Camera.main.ScreenToWorldPoint(t.position), Camera.main.ScreenToWorldPoint(firstPress)) > 0.1f)
         {
             dirCheck = true;
             Vector2 delta = t.position - firstPress;
@@ -168,7 +168,7 @@ public class SwipeManager : MonoBehaviour
                 // empty, and the tile is movable.
                 if ((oldPosY < GM.LLM.sizeOfGame - 1) && GM.gameTiles[oldPosX, oldPosY + 1] == null && tileScript.movable)
                 {
-                    actualTouchPosition = Camera.main.ScreenToWorldPoint((Vector2)t.position);
+                    actualTouchPosition = Camera.main.ScreenToWorldPoint(t.position);
                     actualTouchPosition.x = tileTransform.position.x;
                     // The grab offset is stored on the first drag frame so the tile keeps its
                     // distance from the finger instead of jumping to centre on it. An offset of
@@ -195,7 +195,7 @@ public class SwipeManager : MonoBehaviour
             case 2:
                 if ((oldPosX < GM.LLM.sizeOfGame - 1) && GM.gameTiles[oldPosX + 1, oldPosY] == null && tileScript.movable)
                 {
-                    actualTouchPosition = Camera.main.ScreenToWorldPoint((Vector2)t.position);
+                    actualTouchPosition = Camera.main.ScreenToWorldPoint(t.position);
                     actualTouchPosition.y = tileTransform.position.y;
                     if (offset == 0)
                     {
@@ -217,7 +217,7 @@ public class SwipeManager : MonoBehaviour
             case 3:
                 if ((oldPosY > 0) && GM.gameTiles[oldPosX, oldPosY - 1] == null && tileScript.movable)
                 {
-                    actualTouchPosition = Camera.main.ScreenToWorldPoint((Vector2)t.position);
+                    actualTouchPosition = Camera.main.ScreenToWorldPoint(t.position);
                     actualTouchPosition.x = tileTransform.position.x;
                     if (offset == 0)
                     {
@@ -239,7 +239,7 @@ public class SwipeManager : MonoBehaviour
             case 4:
                 if ((oldPosX > 0) && GM.gameTiles[oldPosX - 1, oldPosY] == null && tileScript.movable)
                 {
-                    actualTouchPosition = Camera.main.ScreenToWorldPoint((Vector2)t.position);
+                    actualTouchPosition = Camera.main.ScreenToWorldPoint(t.position);
                     actualTouchPosition.y = tileTransform.position.y;
                     if (offset == 0)
                     {

@@ -418,16 +418,16 @@ public class Tiles : MonoBehaviour {
         // Moves 12 units per second, about 0.08 s for one cell, then snaps exactly onto the target
         // to remove leftover drift.
         sliding = true;
-        while (Vector3.Distance(tr.localPosition, (Vector3)target) > 0.02f)
+        while (Vector3.Distance(tr.localPosition, target) > 0.02f)
         {
-            tr.localPosition = Vector3.MoveTowards(tr.localPosition, (Vector3)target, Time.deltaTime * 12);
+            tr.localPosition = Vector3.MoveTowards(tr.localPosition, target, Time.deltaTime * 12);
             if(GM.typeOfThisLevel == 2 && GM.enabledHint)
             {
                 GM.ball.GetComponent<BallScript>().RefreshHintPositionOnTile();
             }
             yield return null;
         }
-        tr.localPosition = (Vector3)target;
+        tr.localPosition = target;
         sliding = false;
     }
 
