@@ -83,15 +83,15 @@ public class GameFlowManager : MonoBehaviour {
 	public bool music = true;
 	public bool sounds = true;
 	public bool notifications = true;
-	string key1 = "allSounds";
-	string key2 = "music";
-	string key3 = "sounds";
-	string key4 = "language";
+	string allSoundsKey = "allSounds";
+	string musicKey = "music";
+	string soundsKey = "sounds";
+	string languageKey = "language";
 	/// <summary>
 	/// PlayerPrefs key holding the game version last seen; compared against version to detect a
 	/// first run after an update.
 	/// </summary>
-	string key5 = "firstRun";
+	string firstRunKey = "firstRun";
 	/// <summary>
 	/// Raising this number makes the next launch count as a first run, which reruns the level and
 	/// hint first-start setup.
@@ -237,14 +237,14 @@ public class GameFlowManager : MonoBehaviour {
 	{
 		// Returns true on a fresh install and whenever the stored version is lower than version;
 		// in both cases the current version is stored, so the next launch returns false.
-		if (!PlayerPrefs.HasKey(key5))
+		if (!PlayerPrefs.HasKey(firstRunKey))
 		{
-			PlayerPrefs.SetInt(key5, version);
+			PlayerPrefs.SetInt(firstRunKey, version);
 			return true;
 		}
-		else if (PlayerPrefs.GetInt(key5) < version)
+		else if (PlayerPrefs.GetInt(firstRunKey) < version)
 		{
-			PlayerPrefs.SetInt(key5, version);
+			PlayerPrefs.SetInt(firstRunKey, version);
 			return true;
 		}
 		else
@@ -319,17 +319,17 @@ public class GameFlowManager : MonoBehaviour {
 	/// </summary>
 	void LoadSoundStates () //toggles the appropriate sound volumes ON
 	{
-		if (PlayerPrefs.GetInt(key1) == 1)
+		if (PlayerPrefs.GetInt(allSoundsKey) == 1)
 			allSounds = true;
 		else
 			allSounds = false;
 
-		if (PlayerPrefs.GetInt(key2) == 1)
+		if (PlayerPrefs.GetInt(musicKey) == 1)
 			music = true;
 		else
 			music = false;
 
-		if (PlayerPrefs.GetInt(key3) == 1)
+		if (PlayerPrefs.GetInt(soundsKey) == 1)
 			sounds = true;
 		else
 			sounds = false;
@@ -339,52 +339,52 @@ public class GameFlowManager : MonoBehaviour {
 
 	void CheckIfSoundExists()
 	{
-		if (!PlayerPrefs.HasKey(key1)) //all sounds
-			PlayerPrefs.SetInt(key1, 1);
-		if (!PlayerPrefs.HasKey(key2)) //music
-			PlayerPrefs.SetInt(key2, 1);
-		if (!PlayerPrefs.HasKey(key3)) //sound
-			PlayerPrefs.SetInt(key3, 1);
+		if (!PlayerPrefs.HasKey(allSoundsKey)) //all sounds
+			PlayerPrefs.SetInt(allSoundsKey, 1);
+		if (!PlayerPrefs.HasKey(musicKey)) //music
+			PlayerPrefs.SetInt(musicKey, 1);
+		if (!PlayerPrefs.HasKey(soundsKey)) //sound
+			PlayerPrefs.SetInt(soundsKey, 1);
 	}
 
 	public void SaveOnlySound() //saving sounds
 	{
 		if (allSounds)	
-			PlayerPrefs.SetInt(key1, 1);	
+			PlayerPrefs.SetInt(allSoundsKey, 1);	
 		else	
-			PlayerPrefs.SetInt(key1, 0);
+			PlayerPrefs.SetInt(allSoundsKey, 0);
 		
 		if (music)	
-			PlayerPrefs.SetInt(key2, 1);
+			PlayerPrefs.SetInt(musicKey, 1);
 		else	
-			PlayerPrefs.SetInt(key2, 0);
+			PlayerPrefs.SetInt(musicKey, 0);
 		
 		if (sounds)	
-			PlayerPrefs.SetInt(key3, 1);	
+			PlayerPrefs.SetInt(soundsKey, 1);	
 		else	
-			PlayerPrefs.SetInt(key3, 0);
+			PlayerPrefs.SetInt(soundsKey, 0);
 		
 		PlayerPrefs.Save();
 	}
 
 	void LoadLanguage()
 	{
-		LcM.ChangeLanguagetTo(PlayerPrefs.GetInt(key4));
+		LcM.ChangeLanguagetTo(PlayerPrefs.GetInt(languageKey));
 		return;
 	}
 
 	public void SaveOnlyLanguage(int language)
 	{
-		PlayerPrefs.SetInt(key4, language);
+		PlayerPrefs.SetInt(languageKey, language);
 	}
 
 	bool CheckIfLanguageExists()
 	{
-		if (!PlayerPrefs.HasKey(key4))
+		if (!PlayerPrefs.HasKey(languageKey))
 		{
 			// The stored default language is 1, but it returns false so FirstStart runs instead of
 			// LoadLanguage on this launch.
-			PlayerPrefs.SetInt(key4, 1);
+			PlayerPrefs.SetInt(languageKey, 1);
 			return false;
 		}
 		else
