@@ -11,7 +11,8 @@ public class ClassicLevelManager : MonoBehaviour {
 
 	//Other stuff
 	public GameFlowManager GFM;
-	public TwentyLevelsManager[] twentyLevelParents;	public int totalClassicStars;
+	public TwentyLevelsManager[] twentyLevelParents;
+	public int totalClassicStars;
 	public int totalClassicLevels;
 	/// <summary>
 	/// 1-based number of the next level to unlock; 0 means the mode is still locked.

@@ -632,7 +632,7 @@ public class GameFlowManager : MonoBehaviour {
 				completedClassicLevels = true;
 			}
 		}
-		else if (temporarySave.classicLevelsSave[thisLevelID+1].locked == 1) //unlock next thisLevelID1
+		else if (temporarySave.classicLevelsSave[thisLevelID+1].locked == 1) //unlock next level
 		{
 			temporarySave.classicLevelsSave[thisLevelID+1].locked = 0;
 			// The next level's ID is one higher, and nextClassicLevel stores it as a 1-based
@@ -688,7 +688,7 @@ public class GameFlowManager : MonoBehaviour {
 				completedStarLevels = true;
 			}
 		}
-		else if (temporarySave.starLevelsSave[thisLevelID+1].locked == 1) //unlock next thisLevelID1
+		else if (temporarySave.starLevelsSave[thisLevelID+1].locked == 1) //unlock next level
 		{
 			temporarySave.starLevelsSave[thisLevelID+1].locked = 0;
 			temporarySave.nextStarLevel = thisLevelID+2; //this is so that we dont need to go to the end of the list each time to check
@@ -736,7 +736,7 @@ public class GameFlowManager : MonoBehaviour {
 				completedMovingLevels = true;
 			}
 		}
-		else if (temporarySave.movingLevelsSave[thisLevelID+1].locked == 1) //unlock next thisLevelID
+		else if (temporarySave.movingLevelsSave[thisLevelID+1].locked == 1) //unlock next level
 		{
 			temporarySave.movingLevelsSave[thisLevelID+1].locked = 0;
 			temporarySave.nextMovingLevel = thisLevelID+2; //this is so that we dont need to go to the end of the list each time to check
