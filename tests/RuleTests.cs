@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The rules under the jobs: paths, stars, the save, the locks, the switches, hints, languages and the back key.
+// The rules under the play: paths, stars, the save, the locks, the switches, hints, languages and the back key.
 public class RuleTests
 {
 	GameRun game = new GameRun();

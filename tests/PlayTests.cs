@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game (shared/JOBS.md), run from the start as a player would.
-public class JobTests
+// One test for each thing a player does in the game, run from the start as a player would.
+public class PlayTests
 {
 	GameRun game = new GameRun();
 
